@@ -216,7 +216,7 @@ public class AndroidCall : MonoBehaviour
 
     /// <summary>
     /// Uses m_payCode, m_mmF and m_target, which must be set first. The indexer throws
-    /// KeyNotFoundException for an item with no code. Only mmFunc_a.order sends a request; other
+    /// KeyNotFoundException for an item with no code. Only mmFunc_a.order_n sends a request; other
     /// values are only logged.
     /// </summary>
     public void mmHandle()
@@ -256,7 +256,7 @@ public class AndroidCall : MonoBehaviour
 
         {
 
-            case mmFunc_a.order:
+            case mmFunc_a.order_n:
 
                 s_jo.CallStatic("order_pay", payCode);
 

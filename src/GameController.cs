@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using FSM;
 using StartScene;
 using UnityEngine;
 using UnityEngine.UI;
-using Common;
 
 public class GameController : MonoBehaviour
 {
@@ -359,10 +357,11 @@ public class GameController : MonoBehaviour
         }
 
         adsCounter++;
-        // The counter wraps to zero after passing the interval, so it cycles through interval + 1
-        // qualifying results.
+        // Past the interval an ad is shown and the counter wraps to zero, so one ad comes every
+        // interval + 1 qualifying results.
         if (adsCounter > GameConfig.Ad_level_interval)
         {
+            AdManager.Instance.Show_Ad();
             adsCounter = 0;
         }
     }

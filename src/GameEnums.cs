@@ -7,7 +7,7 @@ public enum ColliderTypeChoices
 	Edge_Collider = 1,
 }
 
-public enum ItemId
+public enum ItemId_a
 {
 	item1 = 0,
 	item2 = 1,
@@ -34,9 +34,11 @@ public enum TutorialType
 {
 	Auto = 0,
 	Manual = 1,
+	None = 2,
+	BG_Tip = 3,
 }
 
-public enum MmFunc
+public enum mmFunc_a
 {
 	order_n = 0,
 	order_time = 1,

@@ -55,7 +55,7 @@ public class GameUIController : MonoBehaviour
         initHintIconInTopBar();
 
         if (needHighLightHintInGame()) {
-            highLightHint.SetActive(false);
+            highLightHint.SetActive(true);
         }
 
         if (GlobalConfig.IS_IPHONEX)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using StartScene;
 
 public class ReturnBarAdjuster : MonoBehaviour
 {

@@ -35,8 +35,8 @@ namespace Demo
 
         public void onClick()
         {
-            // Level 4 gives "关卡_4".
-            targetLevelName = "关卡_" + levelIndex;
+            // Level 4 gives "Level_4", the name of levels/Level_4.
+            targetLevelName = "Level_" + levelIndex;
             SceneManager.LoadScene("game");
         }
     }

@@ -1,16 +1,18 @@
 using StartScene;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using System.Text.RegularExpressions;
 
 namespace StartScene
 {
 	//挂在每个GameLevel上
-	public class EachLevel : MonoBehaviour
+	public class EachLevel : MonoBehaviour,IPointerClickHandler
 	{
 
 		private int levelIndex;
 		private int currentChapter;
+		private int realLevel;
 		public GameObject[] stars;
 		[SerializeField]private LevelData
 			thisLevel;
@@ -21,7 +23,7 @@ namespace StartScene
 		public Text levelIndexText;
 
 		// Use this for initialization
-		void Start ()
+		void OnEnable ()
 		{
 
 
@@ -47,7 +49,7 @@ namespace StartScene
 
 
 	        //实际章节/关卡
-	        int realLevel = GameDataManager.instance.getLevelIndexByChapteAndLevel(currentChapter, levelIndex);
+	        realLevel = GameDataManager.instance.getLevelIndexByChapteAndLevel(currentChapter, levelIndex);
 
 	        levelIndexText.text = realLevel.ToString();
 
@@ -68,6 +70,12 @@ namespace StartScene
 			}
 	        levelScreenshot.sprite = GameDataManager.instance.getLevelSprite(realLevel, thisLevel.starCount);
 
+		}
+
+		public void OnPointerClick (PointerEventData eventData)
+		{
+			GameDataManager.instance.setLevelForGameScene (realLevel);
+			GetComponentInParent<UICanvasManager> ().EnterGameScene ();
 		}
 
 		// Update is called once per frame

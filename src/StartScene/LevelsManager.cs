@@ -30,7 +30,7 @@ namespace StartScene
 		
 		}
 
-		void Awake ()
+		void OnEnable ()
 		{
             // Stays 0 when all ten levels have stars. Otherwise it is 1-based, so stars of 3, 2,
             // 0, ... give 3.
@@ -82,7 +82,7 @@ namespace StartScene
 
 		void OnDisable ()
 		{
-			// Awake adds onto starCount and passedLevel, so they must start at 0.
+			// OnEnable adds onto starCount and passedLevel, so they must start at 0.
 			currentChapterIndex = 0;
 			starCount = 0;
 			passedLevel = 0;
