@@ -233,6 +233,7 @@ public static class Scenes
         ui.HintIconWithVideo = Blank("hint_video");
         ui.HintIconWithoutVideo = Blank("hint");
         ui.highLightHint = Img("HighLightHint", ui.topMenu, "hint_highlight").gameObject;
+        ui.highLightHint.SetActive(false);
         Btn("RestartButton", ui.topMenu, "btn_restart", ui.RestartInEditor);
         Btn("HomeButton", ui.topMenu, "btn_home", ui.demoOnHomeClick);
         ui.inkContent = Add<RectTransform>("InkContent", canvas);

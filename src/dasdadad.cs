@@ -25,7 +25,7 @@ public class dasdadad : MonoBehaviour
         {
             for (int i = 0; i < DontDestroyObjects.Length; i++)
             {
-                Destroy(DontDestroyObjects[i]);
+                DestroyImmediate(DontDestroyObjects[i]);
             }
         }
     }

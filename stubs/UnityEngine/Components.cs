@@ -17,7 +17,7 @@ namespace UnityEngine
         public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
     }
 
-    /// <summary>Each fixed step dynamic bodies fall and move; a trigger's bounds beginning to overlap another's sends OnTriggerEnter2D.</summary>
+    /// <summary>Each fixed step dynamic bodies fall, and dynamic and kinematic ones move by their velocity; a trigger's bounds beginning to overlap another's sends OnTriggerEnter2D.</summary>
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
@@ -28,8 +28,8 @@ namespace UnityEngine
             List<GameObject> live = Engine.Live();
             foreach (Rigidbody2D body in live.SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
             {
-                if (body.bodyType != RigidbodyType2D.Dynamic || body.destroyed) continue;
-                body.velocity += gravity * body.gravityScale * dt;
+                if (body.bodyType == RigidbodyType2D.Static || body.destroyed) continue;
+                if (body.bodyType == RigidbodyType2D.Dynamic) body.velocity += gravity * body.gravityScale * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);
             }
             List<Collider2D> colliders = live.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();

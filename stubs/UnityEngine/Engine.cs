@@ -54,6 +54,7 @@ namespace UnityEngine
                 : new Vector3(Screen.width / 2, Screen.height / 2, 0);
             Input.SetMouseButton(0, true);
             EventSystems.EventSystem.pointerOverUI = true;
+            Engine.RunStarts();
             UI.Button button = go.GetComponent<UI.Button>();
             if (button != null && button.interactable && button.isActiveAndEnabled)
                 Engine.Invoke(() => button.onClick.Invoke());
@@ -383,6 +384,17 @@ namespace UnityEngine
             Host.Build(build);
         }
 
+        /// <summary>Start, once, for each enabled behaviour that has not had it yet.</summary>
+        internal static void RunStarts()
+        {
+            foreach (Component c in Live().SelectMany(g => g.components).ToList())
+                if (c is Behaviour b && b.enabled && !c.started && c.go.activeInHierarchy && !c.destroyed)
+                {
+                    c.started = true;
+                    Send(c, "Start");
+                }
+        }
+
         internal static void Frame()
         {
             Input.NewFrame();
@@ -395,12 +407,7 @@ namespace UnityEngine
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
             }
-            foreach (Component c in Live().SelectMany(g => g.components).ToList())
-                if (c is Behaviour b && b.enabled && !c.started && c.go.activeInHierarchy && !c.destroyed)
-                {
-                    c.started = true;
-                    Send(c, "Start");
-                }
+            RunStarts();
             Broadcast("Update");
             foreach (Coroutine co in coroutines.ToList())
             {
