@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Start: `dotnet run --project example [-- --save DIR] [--data DIR] [--screenshots]`, then type commands
-/// (click NAME[#k], draw X,Y X,Y ..., key K, hold K S, wait S, send OBJECT METHOD [ARG], scene NAME, screen, quit).
+/// (click NAME[#k], draw X,Y X,Y ..., key K, hold K S, wait S, send OBJECT METHOD [ARG], scene NAME, screen, where NAME, quit).
 /// </summary>
 public static class Program
 {
@@ -23,7 +23,10 @@ public static class Program
             if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
             else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
             else if (args[i] == "--screenshots") Scenes.screenshots = true;
-            else { Console.WriteLine("usage: example [--save DIR] [--data DIR] [--screenshots]"); return; }
+            // The device's settings: a notched screen, and dashes shown on every level.
+            else if (args[i] == "--notch") StartScene.GlobalConfig.IS_IPHONEX = true;
+            else if (args[i] == "--tutorial") StartScene.GlobalConfig.NEED_SHOW_TUTORRIAL = true;
+            else { Console.WriteLine("usage: example [--save DIR] [--data DIR] [--screenshots] [--notch] [--tutorial]"); return; }
         }
         Directory.CreateDirectory(save);
         Application.persistentDataPath = Path.GetFullPath(save);
@@ -102,6 +105,11 @@ public static class Program
                 Host.Frame();
                 Host.Frame();
                 break;
+            case "where":
+                GameObject found = Find(w[1]);
+                if (found == null) Console.WriteLine("error: no active object " + w[1]);
+                else Console.WriteLine(found.name + " at " + Place(found) + " scale " + found.transform.lossyScale.x.ToString("0.00"));
+                break;
             case "screen":
                 ShowScreen();
                 break;
@@ -140,7 +148,7 @@ public static class Program
             Text text = go.GetComponent<Text>();
             if (text != null) Console.WriteLine("text " + go.name + ": " + text.text);
             Image image = go.GetComponent<Image>();
-            if (image != null) Console.WriteLine("image " + go.name + ": " + SpriteName(image.sprite));
+            if (image != null) Console.WriteLine("image " + go.name + ": " + SpriteName(image.sprite) + Size(image.rectTransform));
             Slider slider = go.GetComponent<Slider>();
             if (slider != null) Console.WriteLine("slider " + go.name + ": " + slider.value.ToString("0.##"));
             if (go.GetComponent<Character>() != null) Console.WriteLine("character " + go.name + ": " + Place(go));
@@ -162,6 +170,11 @@ public static class Program
     {
         if (sprite == null) return "-";
         return sprite.name != "" ? sprite.name : "picture " + sprite.texture.width + "x" + sprite.texture.height;
+    }
+
+    static string Size(RectTransform rect)
+    {
+        return rect.sizeDelta.x > 1 ? " " + rect.sizeDelta.x + "x" + rect.sizeDelta.y : "";
     }
 
     static string Place(GameObject go)

@@ -58,9 +58,9 @@ namespace StartScene
 
 		public void ShowBtn ()
 		{
-			rankBtn.SetActive (false);
-			shareBtn.SetActive (false);
-			voteBtn.SetActive (false);
+			rankBtn.SetActive (true);
+			shareBtn.SetActive (true);
+			voteBtn.SetActive (true);
 		}
 	}
 }

@@ -384,15 +384,19 @@ namespace UnityEngine
             Host.Build(build);
         }
 
-        /// <summary>Start, once, for each enabled behaviour that has not had it yet.</summary>
+        /// <summary>Start, once, for each enabled behaviour that has not had it yet, those that a Start enables included.</summary>
         internal static void RunStarts()
         {
-            foreach (Component c in Live().SelectMany(g => g.components).ToList())
-                if (c is Behaviour b && b.enabled && !c.started && c.go.activeInHierarchy && !c.destroyed)
-                {
-                    c.started = true;
-                    Send(c, "Start");
-                }
+            for (bool any = true; any;)
+            {
+                any = false;
+                foreach (Component c in Live().SelectMany(g => g.components).ToList())
+                    if (c is Behaviour b && b.enabled && !c.started && c.go.activeInHierarchy && !c.destroyed)
+                    {
+                        c.started = any = true;
+                        Send(c, "Start");
+                    }
+            }
         }
 
         internal static void Frame()
@@ -401,13 +405,13 @@ namespace UnityEngine
             Time.frameCount++;
             Time.time += Time.deltaTime;
             fixedTime += Time.deltaTime;
+            RunStarts();
             while (fixedTime >= Time.fixedDeltaTime - 0.00001f)
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
             }
-            RunStarts();
             Broadcast("Update");
             foreach (Coroutine co in coroutines.ToList())
             {
