@@ -190,13 +190,14 @@ public class JobTests
     public void ScreenshotIsSavedAndShownInTheLists()
     {
         string save = NewSave();
-        string output = RunIn(save, Open(1, 1, Line, "wait 4", "click ScreenshotButton", "click WinHomeButton", "screen",
+        string output = RunIn(save, Open(1, 1, Line, "wait 4", "screen", "click ScreenshotButton", "click WinHomeButton", "screen",
             "click ChaptersBackButton", "screen"));
 
+        Assert.Contains("image ScreenShotContainer: - 540x960", After(output, "screen"));
         Assert.Contains("onScreenShotFinish", output);
         Assert.True(File.Exists(Path.Combine(save, "screenshot", "Level_1.png")));
-        Assert.Contains("image Level1Image: picture 1080x1920", After(output, "screen"));
-        Assert.Contains("image Chapter1Image: picture 1080x1920", After(output, "screen", 2));
+        Assert.Contains("image Level1Image: picture 1080x1920", After(output, "screen", 2));
+        Assert.Contains("image Chapter1Image: picture 1080x1920", After(output, "screen", 3));
     }
 
     [Fact]
