@@ -13,8 +13,7 @@ namespace UnityEngine
     {
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public Vector2 velocity;
-        public float gravityScale = 1, mass = 1, angularVelocity;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
+        public float gravityScale = 1;
     }
 
     /// <summary>Each fixed step dynamic bodies fall, and dynamic and kinematic ones move by their velocity; a trigger's bounds beginning to overlap another's sends OnTriggerEnter2D.</summary>
@@ -43,8 +42,8 @@ namespace UnityEngine
                     bool overlap = a.bounds.Intersects(b.bounds);
                     if (!overlap) { touching.Remove((a, b)); continue; }
                     if (!touching.Add((a, b)) || a.destroyed || b.destroyed) continue;
-                    foreach (Component c in a.gameObject.components.ToList()) Engine.Send(c, "OnTriggerEnter2D", b, true);
-                    foreach (Component c in b.gameObject.components.ToList()) Engine.Send(c, "OnTriggerEnter2D", a, true);
+                    foreach (Component c in a.gameObject.components.ToList()) Engine.Send(c, "OnTriggerEnter2D", b);
+                    foreach (Component c in b.gameObject.components.ToList()) Engine.Send(c, "OnTriggerEnter2D", a);
                 }
         }
     }
@@ -144,7 +143,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer
@@ -156,12 +154,10 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[0];
-        public float startWidth = 1, endWidth = 1, widthMultiplier = 1;
-        public Color startColor = Color.white, endColor = Color.white;
+        public float startWidth = 1, endWidth = 1;
         public bool useWorldSpace = true;
         public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
         public void SetPositions(Vector3[] points) { positions = (Vector3[])points.Clone(); }
     }
 
@@ -180,16 +176,9 @@ namespace UnityEngine
         public Color[] colors = new Color[0];
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
         public Color color = Color.white;
-        public Material() { }
-        public Material(Shader shader) { }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -334,7 +323,7 @@ namespace UnityEngine
     /// The Android activity stand-in (its ad and pay SDKs are not rebuilt): every call is logged and answers the
     /// default value, so the ad switches read 0 and the pay SDK never reports a payment.
     /// </summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
@@ -347,14 +336,10 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void Call(string methodName, params object[] args) { CallStatic(methodName, args); }
-
         public T GetStatic<T>(string fieldName)
         {
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T);
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

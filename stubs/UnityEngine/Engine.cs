@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects()
         {
-            return Engine.all.Where(g => g.transform.parent == null && !g.isAsset).ToList().SelectMany(Engine.Tree);
+            return Engine.Roots().SelectMany(Engine.Tree);
         }
 
         public static void Click(GameObject go)
@@ -84,7 +84,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int building;
-        internal static string activeScene = "", pendingScene;
+        internal static string pendingScene;
         static float fixedTime;
 
         internal static IEnumerable<GameObject> Tree(GameObject g)
@@ -94,10 +94,15 @@ namespace UnityEngine
                 foreach (GameObject d in Tree(c.gameObject)) yield return d;
         }
 
+        /// <summary>The scene's root objects (assets aside), in the order they were made.</summary>
+        internal static List<GameObject> Roots()
+        {
+            return all.Where(g => g.transform.parent == null && !g.isAsset).ToList();
+        }
+
         internal static List<GameObject> Live()
         {
-            return all.Where(g => g.transform.parent == null && !g.isAsset).ToList()
-                .SelectMany(Tree).Where(g => g.activeInHierarchy).ToList();
+            return Roots().SelectMany(Tree).Where(g => g.activeInHierarchy).ToList();
         }
 
         // ---- messages ----
@@ -122,7 +127,7 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Send(Component c, string name, object arg = null, bool hasArg = false)
+        internal static bool Send(Component c, string name, object arg = null)
         {
             MethodInfo m = Method(c.GetType(), name);
             if (m == null) return false;
@@ -135,11 +140,11 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
+        internal static void SendMessage(GameObject go, string name, object arg)
         {
             bool received = false;
             foreach (Component c in go.components.ToList())
-                if (!(c is Behaviour b) || b.enabled) received |= Send(c, name, arg, hasArg);
+                if (!(c is Behaviour b) || b.enabled) received |= Send(c, name, arg);
             if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
@@ -195,7 +200,7 @@ namespace UnityEngine
 
         internal static void RefreshAll()
         {
-            foreach (GameObject g in all.Where(g => g.transform.parent == null).ToList()) Refresh(g);
+            foreach (GameObject g in Roots()) Refresh(g);
         }
 
         // ---- destroying ----
@@ -319,7 +324,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (engineType || f.IsPublic || f.IsDefined(typeof(SerializeField)))
                         f.SetValue(to, Remap(f.GetValue(from), map));
                 }
@@ -379,8 +384,7 @@ namespace UnityEngine
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            foreach (GameObject g in all.Where(g => g.transform.parent == null && !g.keep && !g.isAsset).ToList()) DestroyNow(g);
-            activeScene = name;
+            foreach (GameObject g in Roots().Where(g => !g.keep)) DestroyNow(g);
             Host.Build(build);
         }
 
@@ -402,7 +406,6 @@ namespace UnityEngine
         internal static void Frame()
         {
             Input.NewFrame();
-            Time.frameCount++;
             Time.time += Time.deltaTime;
             fixedTime += Time.deltaTime;
             RunStarts();
