@@ -44,6 +44,8 @@ public class DrawingManager : MonoBehaviour
         currentLine.endWidth = lineWidth;
         currentLine.material = lineMaterial;
         currentLine.positionCount = 0;
+        // The press point is the line's first vertex.
+        onTouchMove(position);
     }
 
     void onTouchMove(Vector3 position)

@@ -106,7 +106,8 @@ public class JobTests
         Assert.Contains("target Target", before);
         Assert.Contains("text InkNumber: 100%", before);
         Assert.Contains("character Character: (-0.20, 2.50)", After(output, "screen", 2));
-        Assert.DoesNotContain("text InkNumber: 100%", After(output, "screen", 2));
+        Assert.Contains("text InkNumber: 92%", After(output, "screen", 2));
+        Assert.Contains("line Line: 3 points", After(output, "screen", 2));
         Assert.DoesNotContain("(-0.20, 2.50)", After(output, "screen", 3));
         Assert.DoesNotContain("(2.00, 3.50)", After(output, "screen", 3));
     }
