@@ -56,6 +56,7 @@ public class AudioManager : Singleton<AudioManager>
         if (_clip == null)
         {
             Debug.LogWarning("Cant find the clip,please check the audioName.");
+            return;
         }
         audioBG.clip = _clip;
         audioBG.loop = isLoop;

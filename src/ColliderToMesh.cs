@@ -39,7 +39,7 @@ public class ColliderToMesh : MonoBehaviour
     public void draw()
     {
         // Get the current points in the collider
-        int totalPointCount = polygonCollider2D.GetTotalPointCount();
+        int totalPointCount = polygonCollider2D.points.Length;
         Vector2[] dataPoints = polygonCollider2D.points;
 
         // Create space for vertices and triangles

@@ -66,10 +66,9 @@ public class DashedHandler : MonoBehaviour
                 {
                     Vector2 ss = (branchPositionList[i] - head).normalized;
                     float ddd = Mathf.Atan2(ss.y, ss.x) * Mathf.Rad2Deg;
-                    // For a heading near ±180 the wrapped upper bound drops below the lower one.
-                    // Example: 170 gives -175 and 155, so nothing passes and the nearest point
-                    // overall is taken.
-                    if (ddd <= fixDegree(degree+15) && ddd >= fixDegree(degree - 15))
+                    // The difference is wrapped, so a heading near ±180 also counts candidates
+                    // across the seam. Example: 170 takes -175.
+                    if (Mathf.Abs(fixDegree(ddd - degree)) <= 15)
                     {
                         minsPoints.Add(branchPositionList[i]);
                     }

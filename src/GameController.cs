@@ -170,7 +170,7 @@ public class GameController : MonoBehaviour
         StartCoroutine(CoroutineHelper.StartCoroutineDelay(1.1f, delegate ()
         {
             //Dialog
-            int levelIndex = GameDataManager.instance.getLevelForGameScene();
+            int levelIndex = currentLevelIndex;
             // Stores ink as a fraction of the limit rounded to two places, e.g. 37 used of 100
             // gives 0.37.
             float usedInk = (float)Math.Round(inkController.usedInk * 1.0f / inkController.limitInk, 2);

@@ -221,7 +221,7 @@ public class GameUIController : MonoBehaviour
         winDialog.gameObject.SetActive(true);
         // Same two-decimal ratio as the ink bar, so the stars shown match the last bar value.
         float percent =  (float) System.Math.Round(inkController.usedInk * 1f / inkController.limitInk, 2);
-        winDialog.show(GameDataManager.instance.getLevelForGameScene(), InkHelper.usedInkToStars(percent));
+        winDialog.show(GameController.instance.currentLevelIndex, InkHelper.usedInkToStars(percent));
     }
 
     public void showFailDialog()

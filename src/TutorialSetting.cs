@@ -154,6 +154,8 @@ public class TutorialSetting : MonoBehaviour
     public void StopCurrentTutorial()
     {
         iTween.StopByName("tutorialclip" + currentAniIndex);
+        // Hiding the pen also stops the wait between clips, which runs on it.
+        penPicture.SetActive(false);
         currentAniIndex = 0;
     }
 

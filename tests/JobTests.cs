@@ -204,11 +204,15 @@ public class JobTests
     [Fact]
     public void DemoSceneListsLevelsAndPlaysOne()
     {
-        string output = Run("scene Demo", "screen", "click DemoLevel(Clone)#3", "screen");
+        string save = NewSave();
+        string output = RunIn(save, "scene Demo", "screen", "click DemoLevel(Clone)#3", "screen", "wait 2.5", "draw -2,1 -1,0.8 0,1", "wait 4", "screen");
 
         Assert.Contains("text DemoLevelText: 12", After(output, "screen"));
         Assert.Contains("text LevelLabel: Level 3", After(output, "screen", 2));
         Assert.Contains("character Character", After(output, "screen", 2));
+        // The win counts for the level played, not the saved one.
+        Assert.Contains("text WinLevelText: 关卡 3", After(output, "screen", 3));
+        Assert.NotNull(Pref(save, "LevelUsedInk-3"));
     }
 
     [Fact]

@@ -211,8 +211,11 @@ public class RuleTests
     public void RightClickStopsThePen()
     {
         string output = Run(Open(1, 1, "click HintButton", "wait 0.3", "key Mouse1", "wait 2"));
+        // In the wait between two clips.
+        string between = Run(Open(1, 1, "click HintButton", "wait 0.6", "key Mouse1", "wait 2"));
 
         Assert.DoesNotContain("moveto finish from pen!", output);
+        Assert.DoesNotContain("moveto finish from pen!", After(between, "wait 2"));
     }
 
     [Fact]

@@ -75,7 +75,7 @@ namespace StartScene
 		public void OnPointerClick (PointerEventData eventData)
 		{
 			GameDataManager.instance.setLevelForGameScene (realLevel);
-			GetComponentInParent<UICanvasManager> ().EnterGameScene ();
+			UICanvasManager.Instance.EnterGameScene ();
 		}
 
 		// Update is called once per frame

@@ -8,7 +8,7 @@ namespace StartScene
 
 		public static T Instance{ get { return _instance; } }
 
-		void Awake ()
+		protected virtual void Awake ()
 		{
 			// Every new instance overwrites Instance. It stays null until the first Awake.
 			_instance = this as T;

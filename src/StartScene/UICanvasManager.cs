@@ -17,8 +17,9 @@ namespace StartScene
 		private GameObject chapterPageGO;
 		private GameObject levelPageGO;
 
-		void Awake ()
+		protected override void Awake ()
 		{
+			base.Awake ();
 		}
 
 		void InitCallback ()
