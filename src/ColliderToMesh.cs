@@ -39,8 +39,8 @@ public class ColliderToMesh : MonoBehaviour
     public void draw()
     {
         // Get the current points in the collider
-        int totalPointCount = polygonCollider2D.points.Length;
         Vector2[] dataPoints = polygonCollider2D.points;
+        int totalPointCount = dataPoints.Length;
 
         // Create space for vertices and triangles
         Vector3[] vertices = new Vector3[totalPointCount];
