@@ -73,8 +73,8 @@ public static class Scenes
 
     public static void StartScene()
     {
-        // One set of these survives scene loads (dasdadad); a later copy destroys its own.
-        dasdadad keeper = Add<dasdadad>("DontDestroy", null);
+        // One set of these survives scene loads (DontDestroyManager); a later copy destroys its own.
+        DontDestroyManager keeper = Add<DontDestroyManager>("DontDestroy", null);
         keeper.DontDestroyObjects = new[] { Make("AndroidCall", null, typeof(AndroidCall)), Make("AdManager", null, typeof(AdManager)) };
 
         Transform canvas = SceneBase("Canvas");

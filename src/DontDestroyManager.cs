@@ -4,7 +4,7 @@ using UnityEngine;
 /// The first instance keeps its listed objects across scene loads. Any later copy destroys its own
 /// listed objects, so only one set survives.
 /// </summary>
-public class dasdadad : MonoBehaviour
+public class DontDestroyManager : MonoBehaviour
 {
     public GameObject[] DontDestroyObjects;
     private static bool isExist = false;
