@@ -13,12 +13,12 @@ public class AndroidCall : MonoBehaviour
     public static AndroidCall Instance ;
     public static AndroidJavaObject s_jo = null;
 
-    static Dictionary<ItemId_a, string> s_payCodes = null;
+    static Dictionary<ItemId, string> s_payCodes = null;
 
-    public ItemId_a m_payCode;
+    public ItemId m_payCode;
     public int m_count = 1;
     public GameObject m_target;
-    public mmFunc_a m_mmF;
+    public mmFunc m_mmF;
     public bool m_isNextCycle = false;
     public int KeyAd;
     public int KeyHb;
@@ -42,8 +42,8 @@ public class AndroidCall : MonoBehaviour
         print("你走没走");
         AndroidSingle();
         print("你走没走Assignment");
-        StartCoroutine(Startt());
-        StartCoroutine(NTopen());
+        StartCoroutine(GetAdSwitch());
+        StartCoroutine(OpenPushAd());
 
     }
 
@@ -55,10 +55,10 @@ public class AndroidCall : MonoBehaviour
     public static bool isNewDay()
     {
 
-        if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString().ToString()))
+        if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString()))
         {
             String DATE_STRING = PlayerPrefs.GetString("AllDay");
-            PlayerPrefs.SetString("AllDay", DATE_STRING + "/" + DateTime.Now.ToLongDateString().ToString());
+            PlayerPrefs.SetString("AllDay", DATE_STRING + "/" + DateTime.Now.ToLongDateString());
             return true;
         }
 
@@ -95,17 +95,17 @@ public class AndroidCall : MonoBehaviour
 
         {
 
-            s_payCodes = new Dictionary<ItemId_a, string>();
+            s_payCodes = new Dictionary<ItemId, string>();
 
             /**将移动道具的code进行映射，这里输入的code在mm平台申请当时获取得到***/
 
-            s_payCodes.Add(ItemId_a.item1, "MM_PAYCODE_ITEM1");
+            s_payCodes.Add(ItemId.item1, "MM_PAYCODE_ITEM1");
 
-            s_payCodes.Add(ItemId_a.item2, "MM_PAYCODE_ITEM2");
+            s_payCodes.Add(ItemId.item2, "MM_PAYCODE_ITEM2");
 
-            s_payCodes.Add(ItemId_a.item3, "MM_PAYCODE_ITEM3");
+            s_payCodes.Add(ItemId.item3, "MM_PAYCODE_ITEM3");
 
-            s_payCodes.Add(ItemId_a.item4, "MM_PAYCODE_ITEM4");
+            s_payCodes.Add(ItemId.item4, "MM_PAYCODE_ITEM4");
 
             Debug.Log("mm payCodes init finish");
 
@@ -117,14 +117,14 @@ public class AndroidCall : MonoBehaviour
     /// Start calls AndroidSingle before this because s_jo must exist. KeyAd takes the value that
     /// getAdSwitch1 returns.
     /// </summary>
-    IEnumerator Startt()
+    IEnumerator GetAdSwitch()
     {
         yield return new WaitForSeconds(0.5f);
         print("get hb Switch  a============");
         s_jo.CallStatic("getAdSwitch");
-        int hb = s_jo.CallStatic<int>("getAdSwitch1");
-        KeyAd = hb;
-        print("get ad Switch  b=" + hb);
+        int adSwitch = s_jo.CallStatic<int>("getAdSwitch1");
+        KeyAd = adSwitch;
+        print("get ad Switch  b=" + adSwitch);
 
     }
 
@@ -132,7 +132,7 @@ public class AndroidCall : MonoBehaviour
     /// Once HeiBao reaches 10, KeyHb is switched off and blackClose1 is sent. Awake clears HeiBao
     /// on each new day.
     /// </summary>
-    IEnumerator Starts()
+    IEnumerator GetBlackSwitch()
     {
         yield return new WaitForSeconds(3f);
         s_jo.CallStatic("getAdSwitch");
@@ -154,10 +154,10 @@ public class AndroidCall : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs 3 s after Start, after Startt has set KeyAd, unless SwitchPay has changed it since.
+    /// Runs 3 s after Start, after GetAdSwitch has set KeyAd, unless SwitchPay has changed it since.
     /// Only the value 1 shows the push ad.
     /// </summary>
-    IEnumerator NTopen()
+    IEnumerator OpenPushAd()
     {
         yield return new WaitForSeconds(3f);
         if (KeyAd == 1)
@@ -187,7 +187,7 @@ public class AndroidCall : MonoBehaviour
 
     /// <summary>
     /// Throws FormatException when b is not an integer. Any nonzero value enables Show_Ad and
-    /// RangeAd, but NTopen needs exactly 1.
+    /// RangeAd, but OpenPushAd needs exactly 1.
     /// </summary>
     public void SwitchPay(string b)
 
@@ -216,7 +216,7 @@ public class AndroidCall : MonoBehaviour
 
     /// <summary>
     /// Uses m_payCode, m_mmF and m_target, which must be set first. The indexer throws
-    /// KeyNotFoundException for an item with no code. Only mmFunc_a.order_n sends a request; other
+    /// KeyNotFoundException for an item with no code. Only mmFunc.order_n sends a request; other
     /// values are only logged.
     /// </summary>
     public void mmHandle()
@@ -256,7 +256,7 @@ public class AndroidCall : MonoBehaviour
 
         {
 
-            case mmFunc_a.order_n:
+            case mmFunc.order_n:
 
                 s_jo.CallStatic("order_pay", payCode);
 

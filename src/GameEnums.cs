@@ -7,7 +7,7 @@ public enum ColliderTypeChoices
 	Edge_Collider = 1,
 }
 
-public enum ItemId_a
+public enum ItemId
 {
 	item1 = 0,
 	item2 = 1,
@@ -38,7 +38,7 @@ public enum TutorialType
 	BG_Tip = 3,
 }
 
-public enum mmFunc_a
+public enum mmFunc
 {
 	order_n = 0,
 	order_time = 1,
