@@ -11,17 +11,17 @@ public class DashedHandler : MonoBehaviour
     /// </summary>
     public static Vector2[] getDashedPositionFromSprite(SpriteRenderer sr)
     {
-        PolygonCollider2D nr = sr.gameObject.AddComponent<PolygonCollider2D>();
-        Vector2[] branchPositions = new Vector2[nr.pathCount];
-        for(int i = 0; i < nr.pathCount; i++)
+        PolygonCollider2D polygonCollider = sr.gameObject.AddComponent<PolygonCollider2D>();
+        Vector2[] branchPositions = new Vector2[polygonCollider.pathCount];
+        for(int i = 0; i < polygonCollider.pathCount; i++)
         {
-            Vector2 point = pathCenterPoint(nr.GetPath(i));
-            point = nr.transform.TransformPoint(point);
+            Vector2 point = pathCenterPoint(polygonCollider.GetPath(i));
+            point = polygonCollider.transform.TransformPoint(point);
             branchPositions[i] = point;
         }
         // DestroyImmediate removes the collider at once rather than at frame end, so it also works
         // outside play mode.
-        DestroyImmediate(nr);
+        DestroyImmediate(polygonCollider);
         //筛选出最短路径并且构建Dash
         List<Vector2> branchPositionList = new List<Vector2>(branchPositions);
         List<Vector2> branchResult = new List<Vector2>();
@@ -64,11 +64,11 @@ public class DashedHandler : MonoBehaviour
                 float degree = Mathf.Atan2(dir1.y, dir1.x) * Mathf.Rad2Deg;
                 for (int i = 0; i < branchPositionList.Count; i++)
                 {
-                    Vector2 ss = (branchPositionList[i] - head).normalized;
-                    float ddd = Mathf.Atan2(ss.y, ss.x) * Mathf.Rad2Deg;
+                    Vector2 dir2 = (branchPositionList[i] - head).normalized;
+                    float candidateDegree = Mathf.Atan2(dir2.y, dir2.x) * Mathf.Rad2Deg;
                     // The difference is wrapped, so a heading near ±180 also counts candidates
                     // across the seam. Example: 170 takes -175.
-                    if (Mathf.Abs(fixDegree(ddd - degree)) <= 15)
+                    if (Mathf.Abs(fixDegree(candidateDegree - degree)) <= 15)
                     {
                         minsPoints.Add(branchPositionList[i]);
                     }
@@ -81,17 +81,17 @@ public class DashedHandler : MonoBehaviour
                 if (minsPoints.Count > 0)
                 {
                     float min_dis = Dis(head, minsPoints[0]);
-                    int minIndex_30dic = 0;
+                    int minAheadIndex = 0;
                     for(int j = 1; j < minsPoints.Count; j++)
                     {
                         if (Dis(head, minsPoints[j]) < min_dis)
                         {
-                            minIndex_30dic = j;
+                            minAheadIndex = j;
                             min_dis = Dis(head, minsPoints[j]);
                         }
                     }
-                    branchResult.Add(minsPoints[minIndex_30dic]);
-                    branchPositionList.Remove(minsPoints[minIndex_30dic]);
+                    branchResult.Add(minsPoints[minAheadIndex]);
+                    branchPositionList.Remove(minsPoints[minAheadIndex]);
                 }
                 else
                 {

@@ -82,9 +82,9 @@ public class GameDataManager : MonoBehaviour
         if (starCount > 0 && File.Exists(Application.persistentDataPath + "/screenshot/Level_" + levelIndex + ".png"))
         {
             byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/screenshot/Level_" + levelIndex + ".png");
-            Texture2D jieTex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-            jieTex.LoadImage(bytes);
-            return Sprite.Create(jieTex, new Rect(0, 0, jieTex.width, jieTex.height), new Vector2(0.5f, 0.5f));
+            Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+            texture.LoadImage(bytes);
+            return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
         return Resources.Load<Sprite>("LevelScreenShots/" + levelIndex);
     }

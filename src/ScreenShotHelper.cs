@@ -71,9 +71,9 @@ public class ScreenShotHelper : MonoBehaviour
      */
     public void hideUIs()
     {
-        foreach (var VARIABLE in UIs)
+        foreach (var ui in UIs)
         {
-            VARIABLE.SetActive(false);
+            ui.SetActive(false);
         }
     }
 }

@@ -115,8 +115,8 @@ namespace StartScene
 
 		void initRating ()
 		{
-			RatingPanelManager.Instance.ratingBtnClick = new OnRatingOkBtnClick (onRate);
-			RatingPanelManager.Instance.ratingClose = new OnRatingClose (onRatingClose);
+			RatingPanelManager.Instance.ratingBtnClick = onRate;
+			RatingPanelManager.Instance.ratingClose = onRatingClose;
 		}
 
 		public  void onRatingClose ()
